@@ -1,0 +1,22 @@
+using UnityEngine;
+using Utils;
+public class Board : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    void OnMouseDown()
+    {
+
+        SoundControl.Singleton.PlayAudioByName("destroy_board");
+        this.gameObject.SetActive(false);
+        GameScene.Singleton.TapElementCount();
+    }
+}
