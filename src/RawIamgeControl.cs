@@ -27,10 +27,10 @@ public class RawIamgeControl : MonoBehaviour {
 
 
     void Update() {
-        if (sceneStarting)
-            StartScene();
         if (sceneEnd)
             EndScene();
+        else if (sceneStarting)
+            StartScene();
     }
 
 

@@ -42,6 +42,26 @@ public class User : MonoBehaviour {
 
     public void InitTollgateInfo()
     {
+        tollgateList = NewTollgateList(50);
+        bigTollgateList = NewTollgateList(5);
+        selectLevel = 1;
+        selectLevelInfo = tollgateList[0];
+        currBigLevel = 1;
+        selectBigLevelInfo = bigTollgateList[0];
+        currLevelMax = 1;
+    }
+
+    // 关卡 1..count，只开启第一关
+    private TollgateInfo[] NewTollgateList(int count)
+    {
+        TollgateInfo[] list = new TollgateInfo[count];
+        for (int i = 0; i < count; i++)
+        {
+            list[i] = new TollgateInfo();
+            list[i].level = i + 1;
+            list[i].isOpen = i == 0;
+        }
+        return list;
     }
 
     void Start () {
