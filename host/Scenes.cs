@@ -22,7 +22,7 @@ static class Scenes
         var go = new GameObject(name);
         if (parent != null) go.transform.parent = parent.transform;
         if (tag != null) go.tag = tag;
-        go.transform.position = new Vector3(x, 0);
+        go.transform.position = new Vector3(x, 0, 0);
         return go;
     }
 

@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public static string SaveFolder
         {
-            get => Application.persistentDataPath;
             set => Application.persistentDataPath = value;
         }
 
