@@ -85,14 +85,7 @@ public static class Game
     // The app leaving or coming back: every active object hears it.
     static void SendAll(string message)
     {
-        foreach (var go in Engine.Roots) SendTree(go, message);
-    }
-
-    static void SendTree(GameObject go, string message)
-    {
-        if (!go || !go.activeSelf) return;
-        go.SendMessage(message, true);
-        foreach (Transform t in go.transform) SendTree(t.gameObject, message);
+        foreach (var go in Engine.ActiveObjects().ToArray()) go.SendMessage(message, true);
     }
 
     // The screen: active objects with their texts and the state of their buttons.

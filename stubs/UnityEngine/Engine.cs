@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop, so that the game's scripts run outside the engine.
 // Its public members are for the host, not part of Unity's API: run a frame, register scene
-// builders, press keys, set the save folder, list the root objects and reset everything.
+// builders, press keys, set the save folder, list the root and active objects and reset everything.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,7 +114,7 @@ namespace UnityEngine
         }
 
         // Active objects, breadth first, so that roots come before their children.
-        internal static IEnumerable<GameObject> ActiveObjects()
+        public static IEnumerable<GameObject> ActiveObjects()
         {
             var queue = new Queue<GameObject>(roots.Where(go => go.activeSelf));
             while (queue.Count > 0)
