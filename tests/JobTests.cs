@@ -238,6 +238,7 @@ public class JobTests : Play
         Assert.Same(Player.tollgateList[1], GameManager.Singleton.GetSelectLevel());
 
         SaveGameData.ClearAll();
+        Assert.False(SaveGameData.GetVibratData());
         SaveGameData.SetAudioData(true);
         SaveGameData.SetUserInfo(Player);
         Assert.True(SaveGameData.GetAudioData());

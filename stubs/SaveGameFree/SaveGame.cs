@@ -1,7 +1,8 @@
 // Replacement for BayatGames.SaveGameFree, written for this project from its callers: each key is
 // a file under Application.persistentDataPath, written with the current Serializer (JSON unless
 // set otherwise). As with Unity's serialization, an object's public fields are what is saved, and
-// references inside one saved value are kept.
+// references inside one saved value are kept. A file the current Serializer can't read (one
+// written before ClearAll switched it) reads as unsaved.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -25,13 +26,20 @@ namespace BayatGames.SaveGameFree
                 Serializer.Serialize(obj, stream);
         }
 
-        // The saved value, or default(T) where none was saved.
+        // The saved value, or default(T) where none was saved or the current Serializer can't read it.
         public static T Load<T>(string identifier)
         {
             var path = Path.Combine(Application.persistentDataPath, identifier);
             if (!File.Exists(path)) return default(T);
             using (var stream = File.OpenRead(path))
-                return Serializer.Deserialize<T>(stream);
+                try
+                {
+                    return Serializer.Deserialize<T>(stream);
+                }
+                catch (JsonException)
+                {
+                    return default(T);
+                }
         }
     }
 }
