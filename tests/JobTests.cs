@@ -45,6 +45,8 @@ public class JobTests : Play
     [Fact]
     public void StartGameFadesToBlackThenPlaysTheSelectedLevel()
     {
+        // Start is tapped at frame 2, while the entry fade is still running: the fade to black
+        // takes over from it, and the level loads.
         var fading = Run("frames 2", "click Start", "frames 10");
         Assert.True(Shown("MainScene") && GameObject.Find("Fade").GetComponent<RawImage>().color.a > 0.9f);
         Assert.Contains("Event GameFlow_Step_2_StartGame", fading);
