@@ -18,7 +18,7 @@ public class DOGlobalAD : MonoBehaviour {
     private static int INTERSTITIAL_PID = 0;
     private static int VIDEO_PID = 0;
 
-    private BannerAd BannerAd;
+    private BannerAd bannerAd;
     private InterstitialAd interstitialAd;
     private VideoAd videoAd;
     private Action action;
@@ -36,7 +36,7 @@ public class DOGlobalAD : MonoBehaviour {
         if (!isBannerAdError)
         {
             isBannerAdError = true;
-            BannerAd.LoadAd();
+            bannerAd.LoadAd();
         }
     }
     private void ReLoadInterstitialAd()
@@ -57,24 +57,24 @@ public class DOGlobalAD : MonoBehaviour {
     }
     public void InitAD()
     {
-        if(BannerAd == null)
+        if(bannerAd == null)
         {
-            BannerAd = new BannerAd(Banner_PID, AdPosition.Bottom);
-            BannerAd.BannerAdLoaded = delegate {
-                BannerAd.Show();
-                Debug.Log("BannerAdLoaded width : " + BannerAd.GetWidthInPixels() + ", height : " + BannerAd.GetHeightInPixels());
+            bannerAd = new BannerAd(Banner_PID, AdPosition.Bottom);
+            bannerAd.BannerAdLoaded = delegate {
+                bannerAd.Show();
+                Debug.Log("BannerAdLoaded width : " + bannerAd.GetWidthInPixels() + ", height : " + bannerAd.GetHeightInPixels());
             };
-            BannerAd.BannerAdError = delegate (string errorMessage)
+            bannerAd.BannerAdError = delegate (string errorMessage)
             {
                 Debug.Log("BannerAdError : " + errorMessage);
                 isBannerAdError = false;
                 Invoke("ReLoadBannerAd", reloadTimeOut);
             };
-            BannerAd.BannerAdClicked = delegate
+            bannerAd.BannerAdClicked = delegate
             {
                 Debug.Log("BannerAdClicked");
             };
-            BannerAd.LoadAd();
+            bannerAd.LoadAd();
         }
         if (interstitialAd == null)
         {
@@ -160,8 +160,8 @@ public class DOGlobalAD : MonoBehaviour {
 
     public void ShowBannerAd()
     {
-        BannerAd.Show();
-        BannerAd.LoadAd();
+        bannerAd.Show();
+        bannerAd.LoadAd();
     }
     public void ShowInterstitialAd()
     {
@@ -253,16 +253,16 @@ public class DOGlobalAD : MonoBehaviour {
     }
     public void LoadAllAd()
     {
-        BannerAd.LoadAd();
+        bannerAd.LoadAd();
         interstitialAd.LoadAd();
         videoAd.LoadAd();
     }
 
     private void OnDestroy()
     {
-        if (BannerAd != null)
+        if (bannerAd != null)
         {
-            BannerAd.Dispose();
+            bannerAd.Dispose();
         }
         if (interstitialAd != null)
         {
