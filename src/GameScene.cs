@@ -84,7 +84,7 @@ public class GameScene : MonoBehaviour
 		}
 		CancelInvoke();
 		// 统计每一关
-		StatGame.Singleton.StarLevel("level_" + currLevel);
+		StatGame.Singleton.StartLevel("level_" + currLevel);
 	}
 	void ShowAppRater()
 	{
@@ -398,7 +398,7 @@ public class GameScene : MonoBehaviour
 		isHideNewHint = true;
 		return true;
 	}
-	public bool HindAllHint()
+	public bool HideAllHint()
 	{
 		bool hint1 = HideHint();
 		bool hint2 = HideNewHint();

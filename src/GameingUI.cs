@@ -7,7 +7,7 @@ public class GameingUI : MonoBehaviour
     public Text levelText;
     public GameObject[] stars;
     public GameObject hint;
-    private int showHitLevel = 3;
+    private int showHintLevel = 3;
     private int currLevel;
     public GameObject tips;
     private void SetLevelText()
@@ -20,7 +20,7 @@ public class GameingUI : MonoBehaviour
     {
         SetLevelText();
         SetStar(3, false);
-        ShowHitForLevel3();
+        ShowHintForLevel3();
         // 取消重复定时器
 		CancelInvoke();
 		// 立即开始执行，然后每0.3秒执行调用。
@@ -37,9 +37,9 @@ public class GameingUI : MonoBehaviour
             tips.GetComponent<Button>().interactable = false;
         }
     }
-    public void ShowHitForLevel3()
+    public void ShowHintForLevel3()
     {
-        if (currLevel == showHitLevel)
+        if (currLevel == showHintLevel)
         {
             ShowHint(true);
         }

@@ -34,13 +34,13 @@ public class Hero : MonoBehaviour {
     {
         if (rb.velocity.sqrMagnitude >= 1.0f)
         {
-            StarMove();
+            StartMove();
         }
     }
 
-    void StarMove()
+    void StartMove()
     {
-        if (!isMove && GameScene.Singleton.HindAllHint())
+        if (!isMove && GameScene.Singleton.HideAllHint())
         {
             isMove = true;
         }
@@ -48,7 +48,7 @@ public class Hero : MonoBehaviour {
 
     void OnRectTransformDimensionsChange()
     {
-        StarMove();
+        StartMove();
     }
 
     void OnCollisionEnter2D (Collision2D collision)

@@ -17,7 +17,7 @@ public class StatGame : MonoBehaviour {
         Analytics.SetLogEnabled(true);
     }
 
-    public void StarLevel(string level)
+    public void StartLevel(string level)
     {
         GA.StartLevel(level);
     }
