@@ -210,7 +210,7 @@ public class DOGlobalAD : MonoBehaviour {
     }
     static int interAdRefreshMaxNum = 3;
     int interAdRefreshNum = 0;
-    public void ReSetInserAdRefresh()
+    public void ReSetInterAdRefresh()
     {
         interAdRefreshNum = 0;
     }

@@ -118,7 +118,7 @@ public class GameScene : MonoBehaviour
 		StatGame.Singleton.SetEvent("GameScene_ShowBannerAd", "level: " + currLevel);
 		if (!isRetryLevel)
 		{
-			DOGlobalAD.Singleton.ReSetInserAdRefresh();
+			DOGlobalAD.Singleton.ReSetInterAdRefresh();
 		}
 	}
 	public void ShowVideoAD(System.Action _action)

@@ -18,7 +18,7 @@ public class MainScene : MonoBehaviour
 	void Start()
 	{
 		Debug.Log("MainScene");
-		Debug.Log("SaveGameData.GettNewHandData(1): "+SaveGameData.GettNewHandData(1));
+		Debug.Log("SaveGameData.GetNewHandData(1): "+SaveGameData.GetNewHandData(1));
 		SetAudioEnabled(SaveGameData.GetAudioData());
 		SetVibratEnabled(SaveGameData.GetVibratData());
 		InitAd();

@@ -8,12 +8,12 @@ using BayatGames.SaveGameFree;
 
 public class SaveGameData : MonoBehaviour
 {
-	public static void SetAudioData(bool falg)
+	public static void SetAudioData(bool flag)
     {
-        BayatGames.SaveGameFree.SaveGame.Save<bool>("audioFlag", falg);
+        BayatGames.SaveGameFree.SaveGame.Save<bool>("audioFlag", flag);
     }
 
-    public static bool GettNewHandData(int count)
+    public static bool GetNewHandData(int count)
     {
         // The key is built from count, so step 9 uses "newHandFlag_9"; the setter below must build
         // it the same way.
@@ -30,9 +30,9 @@ public class SaveGameData : MonoBehaviour
         return BayatGames.SaveGameFree.SaveGame.Load<bool>("audioFlag");
     } 
 
-    public static void SetVibratData(bool falg)
+    public static void SetVibratData(bool flag)
     {
-        BayatGames.SaveGameFree.SaveGame.Save<bool>("vibratFlag", falg);
+        BayatGames.SaveGameFree.SaveGame.Save<bool>("vibratFlag", flag);
     }
     
     public static bool GetVibratData()
@@ -40,9 +40,9 @@ public class SaveGameData : MonoBehaviour
         return BayatGames.SaveGameFree.SaveGame.Load<bool>("vibratFlag");
     }
 
-    public static void SetShowAppRater(bool falg)
+    public static void SetShowAppRater(bool flag)
     {
-        BayatGames.SaveGameFree.SaveGame.Save<bool>("ShowAppRaterFlag", falg);
+        BayatGames.SaveGameFree.SaveGame.Save<bool>("ShowAppRaterFlag", flag);
     }
 
     public static bool GetShowAppRater()
@@ -50,9 +50,9 @@ public class SaveGameData : MonoBehaviour
         return BayatGames.SaveGameFree.SaveGame.Load<bool>("ShowAppRaterFlag");
     }
 
-    public static void SetIsNewPlayer(bool falg)
+    public static void SetIsNewPlayer(bool flag)
     {
-        BayatGames.SaveGameFree.SaveGame.Save<bool>("newplayerFlag", falg);
+        BayatGames.SaveGameFree.SaveGame.Save<bool>("newplayerFlag", flag);
     }
 
     public static bool GetIsNewPlayer()

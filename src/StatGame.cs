@@ -34,7 +34,7 @@ public class StatGame : MonoBehaviour {
 
     public void SetNewHand(int count,string eventstr)
     {
-        if (!SaveGameData.GettNewHandData(count))
+        if (!SaveGameData.GetNewHandData(count))
         {
             SetEvent(eventstr, "fist");
             SaveGameData.SetNewHandData(count, true);
