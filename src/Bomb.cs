@@ -18,8 +18,7 @@ public class Bomb : MonoBehaviour {
 
     void Start ()
     {
-        var about = gameObject.transform.Find("Bomb").gameObject;
-        anim = about.GetComponent<Animator>();
+        anim = gameObject.transform.Find("Bomb").gameObject.GetComponent<Animator>();
     }
     void Update()
     {

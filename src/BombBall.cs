@@ -19,8 +19,7 @@ public class BombBall : MonoBehaviour
 
     void Start()
     {
-        var about = gameObject.transform.Find("Bomb").gameObject;
-        anim = about.GetComponent<Animator>();
+        anim = gameObject.transform.Find("Bomb").gameObject.GetComponent<Animator>();
     }
     void Update()
     {

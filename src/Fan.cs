@@ -20,8 +20,7 @@ public class Fan : MonoBehaviour {
     private bool isOpen;
     void Start()
     {
-        var about = gameObject.transform.Find("Bomb").gameObject;
-        anim = about.GetComponent<Animator>();
+        anim = gameObject.transform.Find("Bomb").gameObject.GetComponent<Animator>();
         isOpen = false;
     }
     void Update()
@@ -112,7 +111,6 @@ public class Fan : MonoBehaviour {
 
     void BombToGameObject(GameObject gameObj)
     {
-        float distance = Vector3.Distance(gameObj.transform.position, this.transform.position);
         Vector3 vt = this.transform.position - gameObj.transform.position;
         vt = vt.normalized;
         vt *= -BombForce;

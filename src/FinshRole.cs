@@ -13,7 +13,7 @@ public class FinshRole : MonoBehaviour {
     void Start () {
         state = 0;
         isFinsh = false;
-        anim = base.GetComponent<Animator>();
+        anim = GetComponent<Animator>();
     }
 
 

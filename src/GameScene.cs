@@ -321,8 +321,7 @@ public class GameScene : MonoBehaviour
 	}
 	private GameObject GetHintObjForName(int level,string hintName)
 	{
-		string name = "GameScene" + level;
-		GameObject go = getLevelTollgateByName(name);
+		GameObject go = getLevelTollgateByName("GameScene" + level);
 		if(go)
 		{
 			Transform obj = go.transform.Find("Hint");

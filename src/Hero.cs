@@ -17,10 +17,9 @@ public class Hero : MonoBehaviour {
     }
 
     void Start () {
-        rb = base.GetComponent<Rigidbody2D>();
+        rb = GetComponent<Rigidbody2D>();
         isFinsh = false;
-        GameObject role = gameObject.transform.parent.gameObject.transform.parent.gameObject.transform.Find("Finishs").gameObject.transform.Find("Finish").gameObject;
-        finshRole = role.GetComponent<FinshRole>();
+        finshRole = transform.parent.parent.Find("Finishs").Find("Finish").GetComponent<FinshRole>();
         winsound = "win" + Random.Range(1,4);
         isMove = false;
     }
@@ -58,13 +57,12 @@ public class Hero : MonoBehaviour {
             if (collision.gameObject.CompareTag("Finish"))
             {
                 isFinsh = true;
-                Vector3 vt = base.transform.position - collision.gameObject.transform.position;
+                Vector3 vt = transform.position - collision.gameObject.transform.position;
                 vt = vt.normalized;
                 vt.y = vt.y + 0.2f;
                 vt = vt * 8;
                 vt = new Vector3(vt.x, vt.y, 0);
-                GameObject gameObj = base.gameObject;
-                gameObj.GetComponent<Rigidbody2D>().velocity = vt;
+                gameObject.GetComponent<Rigidbody2D>().velocity = vt;
                 finshRole.SetRoleState(1);
                 Vibrate();
                 SoundControl.Singleton.PlayAudioByName(winsound);
